@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ListenerOpenMemClick : ListenerButtonClick {
+	protected override void OnClickButton(){
+		sceneController.OnClickOpenMemButton();
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ListenerSoundClick : ListenerButtonClick {
+    protected override void OnClickButton() {
+        sceneController.OnClickPlaySoundButton(gameObject);
+    }
+}
