@@ -1,8 +1,8 @@
 using UnityEngine;
-using Norveren.Event;
+using Festi.Event;
 using System.Collections;
 
-public class LoadMemesBundleFiles : Norveren.SceneComponent
+public class LoadMemesBundleFiles : Festi.SceneComponent
 {
 	/// <summary>
 	/// Each event's parameters follow a fixed order that listeners rely on.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Norveren;
+using Festi;
 
 /// <summary>
 /// Holds the url, version, name and cost of one sounds pack.

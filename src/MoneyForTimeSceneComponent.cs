@@ -1,6 +1,6 @@
 using System;
-using Norveren;
-using Norveren.Event;
+using Festi;
+using Festi.Event;
 using UnityEngine;
 
 public class MoneyForTimeSceneComponent : SceneComponent 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Norveren;
+using Festi;
 
 public class StarButtonClick : MonoBehaviour {
 	SceneController _sceneController;

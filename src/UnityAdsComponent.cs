@@ -1,5 +1,5 @@
-using Norveren;
-using Norveren.Event;
+using Festi;
+using Festi.Event;
 using UnityEngine;
 using UnityEngine.Advertisements;
 
