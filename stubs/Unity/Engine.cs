@@ -171,7 +171,6 @@ namespace UnityEngine
 		public static void Step(float deltaTime, Action input = null)
 		{
 			Time.time += deltaTime;
-			Time.deltaTime = deltaTime;
 			var behaviours = roots.ToArray().SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>()).ToList();
 			foreach (var behaviour in behaviours.Where(b => !b.awoken && IsLive(b)))
 			{
@@ -363,7 +362,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; internal set; }
-		public static float deltaTime { get; internal set; }
 	}
 
 	public static class Debug

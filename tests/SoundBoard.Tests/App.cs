@@ -60,7 +60,7 @@ static class App
 
 	public static string Text(string path) => Get(path).GetComponent<UILabel>().text;
 
-	public static string[] Memes() => ((IEnumerable<Transform>)Get("MainContainer/MenuScreen/MemesGrid").transform.Cast<Transform>()).Select(t => t.name).ToArray();
+	public static string[] Memes() => Get("MainContainer/MenuScreen/MemesGrid").transform.Cast<Transform>().Select(t => t.name).ToArray();
 
 	public static float Y(string path) => Find(path).transform.localPosition.y;
 }
