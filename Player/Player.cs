@@ -41,7 +41,7 @@ public static class Player
 				break;
 			case "send":
 				// The button is tapped even while its window is hidden.
-				tapped = Engine.roots.ToList().SelectMany(root => root.GetComponentsInChildren<ButtonMessage>(true)).FirstOrDefault(b => b.functionName == argument)?.gameObject;
+				tapped = Objects(true).FirstOrDefault(o => o.GetComponent<ButtonMessage>()?.functionName == argument);
 				break;
 			case "key":
 				if (argument == "escape")
@@ -64,8 +64,8 @@ public static class Player
 			Engine.Step(Frame, () => tapped.SendMessage("OnClick"));
 	}
 
-	static IEnumerable<GameObject> Objects() =>
-		Engine.roots.ToList().SelectMany(root => root.GetComponentsInChildren<Transform>()).Select(t => t.gameObject);
+	static IEnumerable<GameObject> Objects(bool includeInactive = false) =>
+		Engine.roots.ToList().SelectMany(root => root.GetComponentsInChildren<Transform>(includeInactive)).Select(t => t.gameObject);
 
 	/// <summary>The first active object of that name, or at that path (Cat/StarButton).</summary>
 	public static GameObject Find(string path)

@@ -264,9 +264,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sets a field or property by name, as Unity's loader sets serialized fields.</summary>
-		public static void SetField(object target, string name, object value)
+		public static void SetField(object target, string name, object value) => Assign(Member(target.GetType(), name), target, value);
+
+		static void Assign(MemberInfo member, object target, object value)
 		{
-			var member = Member(target.GetType(), name);
 			if (member is FieldInfo field)
 				field.SetValue(target, value);
 			else
@@ -310,7 +311,7 @@ namespace UnityEngine
 			{
 				var member = Member(target.GetType(), field.Name);
 				var type = member is FieldInfo info ? info.FieldType : ((PropertyInfo)member).PropertyType;
-				SetField(target, field.Name, Value(field.Value, type));
+				Assign(member, target, Value(field.Value, type));
 			}
 		}
 
