@@ -168,6 +168,10 @@ public class SoundBoardSceneController : SceneController {
 		if(www.error != null){
 			result = false;
 		}
+		else{
+			Dictionary<string, object> parsedData = MiniJSON.Json.Deserialize(www.text) as Dictionary<string, object>;
+			result = parsedData != null && parsedData.ContainsKey("mems") && parsedData.ContainsKey("menu");
+		}
 		return result;
 	}
 

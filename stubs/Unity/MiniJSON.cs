@@ -1,4 +1,5 @@
-// Stand-in for MiniJSON: hands the parsing on to System.Text.Json and returns MiniJSON's types.
+// Stand-in for MiniJSON: hands the parsing on to System.Text.Json and returns MiniJSON's types,
+// or null for text that is not JSON.
 using System.Text.Json;
 
 namespace MiniJSON
@@ -7,8 +8,15 @@ namespace MiniJSON
 	{
 		public static object Deserialize(string json)
 		{
-			using var document = JsonDocument.Parse(json);
-			return Convert(document.RootElement);
+			try
+			{
+				using var document = JsonDocument.Parse(json);
+				return Convert(document.RootElement);
+			}
+			catch (JsonException)
+			{
+				return null;
+			}
 		}
 
 		static object Convert(JsonElement element) => element.ValueKind switch

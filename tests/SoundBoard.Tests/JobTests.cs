@@ -20,7 +20,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void StartOffline_UsesTheSavedListAndTheCachedBundles()
+	public void StartOffline_OrAnsweredWithAPageThatIsNotTheList_UsesTheSavedListAndTheCachedBundles()
 	{
 		var data = App.Launch();
 		LoadTroll();
@@ -28,6 +28,15 @@ public class JobTests
 		Assert.Equal(new[] { "Troll", "Cat", "Doge" }, App.Memes());
 		Assert.NotNull(App.Find("MainGrid/0/LolTexture"));
 		Assert.Null(App.Find("ErrorWindow"));
+
+		var list = Path.Combine(AppContext.BaseDirectory, "www", "content", "list.txt");
+		var json = File.ReadAllText(list);
+		File.WriteAllText(list, "<html>Sign in to the network</html>");
+		try { App.Launch(data); }
+		finally { File.WriteAllText(list, json); }
+		Assert.Equal(new[] { "Troll", "Cat", "Doge" }, App.Memes());
+		Assert.Null(App.Find("LoadingWindow"));
+		Assert.Equal(json, File.ReadAllText(Path.Combine(data, "memes.json")));
 	}
 
 	[Fact]
