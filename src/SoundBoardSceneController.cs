@@ -102,7 +102,7 @@ public class SoundBoardSceneController : SceneController {
         Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
     }     
 
- 	void FixedUpdate()
+ 	void LateUpdate()
     {
 		//Back = Escape
         if(Input.GetKeyDown(KeyCode.Escape))
