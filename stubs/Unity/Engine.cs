@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): objects, components and transforms, the frames that
-// the host steps (Awake, Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate), messages found
+// the host steps (Awake, Start, Update, Invoke, coroutines, LateUpdate), messages found
 // by name, input and the application. Nothing is drawn; time is game time.
 using System.Collections;
 using System.Reflection;
@@ -183,7 +183,6 @@ namespace UnityEngine
 				Call(behaviour, "Start", null);
 			}
 			input?.Invoke();
-			Send(behaviours, "FixedUpdate");
 			Send(behaviours, "Update");
 			foreach (var invocation in invokes.Where(i => i.due <= Time.time).ToList())
 			{
