@@ -10,7 +10,7 @@ public class MoneyForTimeSceneComponent : SceneComponent
 	/// 610 s) ends the day at 50.63.
 	/// </summary>
 	private const int 	   MAXIMUM_MONEY = 50;
-	private const float    moneyInOneSecond = 0.83f;
+	private const float    moneyInTenSeconds = 0.83f;
 
 	[SerializeField]
 	private UILabel 	   moneyLabel;
@@ -100,10 +100,10 @@ public class MoneyForTimeSceneComponent : SceneComponent
 			return;
 		}
 
-		_addedMoneToPlayerInCurrentDay += moneyInOneSecond;
+		_addedMoneToPlayerInCurrentDay += moneyInTenSeconds;
 		Debug.Log("MoneyForTimeSceneComponent::_AddToMoney Player riched today " + _addedMoneToPlayerInCurrentDay);
 		_SaveProgress();
-		_playerMoneyComponent.AddMoney(moneyInOneSecond);
+		_playerMoneyComponent.AddMoney(moneyInTenSeconds);
 	}
 
 	private void _SaveProgress()

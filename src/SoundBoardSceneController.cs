@@ -268,8 +268,8 @@ public class SoundBoardSceneController : SceneController {
 	}
     public void OnClickPlaySoundButton(GameObject soundGameObject)
     {
-        AudioSource audioClip = soundGameObject.GetComponent<AudioSource>();
-        SoundsPlayerComponent.PlayAudioClip(audioClip);
+        AudioSource audioSource = soundGameObject.GetComponent<AudioSource>();
+        SoundsPlayerComponent.PlayAudioClip(audioSource);
     }
 
     public void OnClickLoadThisMemButton(GameObject parentSounds)
@@ -450,15 +450,15 @@ public class SoundBoardSceneController : SceneController {
 			if(PlayerPrefs.HasKey(selectedMem.name)){
 				OnClickRightButton();
 			}else{
-				MemesInfoComponent sitesPropsComp = selectedMem.GetComponent<MemesInfoComponent>();
+				MemesInfoComponent memesInfoComp = selectedMem.GetComponent<MemesInfoComponent>();
 				_loadThisMemButton.SetActive(true);
 				_openThisMemButton.SetActive(false);
 				_playerMoneyComponent.GetPlayerMoneyLabel().SetActive(false);
 				_selectedMem = selectedMem;			
-				_selectedMemFromMainMenuUrl = sitesPropsComp.SoundsUrl;
-				_selectedMemVersion = sitesPropsComp.SoundsVersion;
-				_selectedMemName = sitesPropsComp.Name;
-				Debug.Log(sitesPropsComp.Name);
+				_selectedMemFromMainMenuUrl = memesInfoComp.SoundsUrl;
+				_selectedMemVersion = memesInfoComp.SoundsVersion;
+				_selectedMemName = memesInfoComp.Name;
+				Debug.Log(memesInfoComp.Name);
 			}		
 		}		
 	}
@@ -469,11 +469,11 @@ public class SoundBoardSceneController : SceneController {
 	}
 
 	public void OnClickOpenMemButton(){
-		MemesInfoComponent sitesPropsComp = _selectedMem.GetComponent<MemesInfoComponent>();
+		MemesInfoComponent memesInfoComp = _selectedMem.GetComponent<MemesInfoComponent>();
 				
-		if(_playerMoneyComponent.GetPlayerMoney() >= sitesPropsComp.Cost)
+		if(_playerMoneyComponent.GetPlayerMoney() >= memesInfoComp.Cost)
 		{
-			_playerMoneyComponent.UseUpMoney(sitesPropsComp.Cost);
+			_playerMoneyComponent.UseUpMoney(memesInfoComp.Cost);
 			_openMemManager.MakeMemOpened(_selectedMem);
 			_openThisMemButton.SetActive(false);	
 			_playerMoneyComponent.GetPlayerMoneyLabel().SetActive(true);		
