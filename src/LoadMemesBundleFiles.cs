@@ -16,9 +16,8 @@ public class LoadMemesBundleFiles : Festi.SceneComponent
 	private WWW _www;
 	public void StartToLoadFromUrl(string url, int version)
 	{
-		var soundsUrl = url;
-		soundsUrl += ".android.unity3d";
-		StartCoroutine(_LoadAssetBundle(soundsUrl, version));
+		url += ".android.unity3d";
+		StartCoroutine(_LoadAssetBundle(url, version));
 	}
 
 	void Update()

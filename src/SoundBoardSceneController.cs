@@ -99,7 +99,7 @@ public class SoundBoardSceneController : SceneController {
 
 		_videoAvailable.SetActive(false);
 		InvokeRepeating("_CheckIfAdColonyVideoAvailable", 0.0f, 10.0f);
-        Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }     
 
  	void LateUpdate()

@@ -5,9 +5,7 @@ public class StarButtonClick : MonoBehaviour {
 	SceneController _sceneController;
 
 	void Start () {
-		// This cast throws InvalidCastException unless the instance is a
-		// SoundBoardSceneController.
-		_sceneController = (SoundBoardSceneController) SceneController.GetInstance ();
+		_sceneController = SceneController.GetInstance ();
 	}
 	
 	void OnClick () 
